@@ -163,8 +163,8 @@ namespace Localizer
 
         private void ResourceView_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            // A cell left empty ends with a null value and is not recorded as an edit.
-            if (this.dgrdResourceView.Rows[e.RowIndex].Cells[e.ColumnIndex].Value == null)
+            // A cell left empty ends with a null or empty value and is not recorded as an edit.
+            if (string.IsNullOrEmpty(Convert.ToString(this.dgrdResourceView.Rows[e.RowIndex].Cells[e.ColumnIndex].Value)))
             {
                 return;
             }
