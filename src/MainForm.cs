@@ -58,15 +58,6 @@ namespace Localizer
             }
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         #region 设计器生成的代码
 
         /// <summary>
@@ -150,6 +141,5 @@ namespace Localizer
         private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem importToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem closeToolStripMenuItem;
-        private System.ComponentModel.IContainer components = null;
     }
 }
