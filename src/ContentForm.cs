@@ -65,11 +65,13 @@ namespace Localizer
 
             Dictionary<string, StringEntity> resourcesdictionary = ProjectManager.CurrentProject.resourcesdictionary;
 
-            // The edited set is filled from the originals only when it is empty or its count
-            // differs; once the counts match, earlier edits are kept.
+            // The edited set is cleared and filled from the originals only when it is empty or its
+            // count differs; once the counts match, earlier edits are kept.
             if (ProjectManager.CurrentProject.newResourcesdictionary.Count <= 0
                 || ProjectManager.CurrentProject.newResourcesdictionary.Count != resourcesdictionary.Count)
             {
+                ProjectManager.CurrentProject.newResourcesdictionary.Clear();
+
                 foreach (var item in resourcesdictionary)
                 {
                     ProjectManager.CurrentProject.newResourcesdictionary.Add(item.Key, item.Value);
@@ -133,7 +135,7 @@ namespace Localizer
                     continue;
                 }
 
-                if (datarow.Cells[newValueIndex].Value.ToString() == value)
+                if (Convert.ToString(datarow.Cells[newValueIndex].Value) == value)
                 {
                     continue;
                 }
