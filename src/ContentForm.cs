@@ -142,8 +142,8 @@ namespace Localizer
 
                 datarow.Cells[newValueIndex].Value = value;
 
-                // An imported value equal to the original still shows in the grid, but the entity
-                // and its flag are left as they were.
+                // An imported value equal to the original is stored in the entity, but its flag is
+                // left as it was.
                 if (!object.Equals(datarow.Cells[valueIndex].Value, datarow.Cells[newValueIndex].Value))
                 {
                     // StringEntity is a struct, so this is a copy; it must be stored back into the
@@ -160,6 +160,12 @@ namespace Localizer
 
                     ProjectManager.CurrentProject.IsModified = true;
                 }
+                else
+                {
+                    entity = ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[0].Value.ToString()];
+                    entity.Value = value;
+                    ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[0].Value.ToString()] = entity;
+                }
             }
         }
 
@@ -175,6 +181,13 @@ namespace Localizer
                 this.dgrdResourceView.Rows[e.RowIndex].Cells[e.ColumnIndex - 1].Value))
             {
                 AddNewResourceDllAndExe(e);
+            }
+            else
+            {
+                // A value edited back to the original is stored in the entity; its flag is left as it was.
+                StringEntity entity = ProjectManager.CurrentProject.newResourcesdictionary[this.dgrdResourceView.Rows[e.RowIndex].Cells[0].Value.ToString()];
+                entity.Value = this.dgrdResourceView.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                ProjectManager.CurrentProject.newResourcesdictionary[this.dgrdResourceView.Rows[e.RowIndex].Cells[0].Value.ToString()] = entity;
             }
         }
 

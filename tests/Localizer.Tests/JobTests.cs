@@ -110,6 +110,10 @@ namespace Localizer.Tests
             Assert.Equal("Hi", edited.Value);
             Assert.True(ProjectManager.CurrentProject.IsModified);
 
+            // A value edited back to the original is kept in the entity too.
+            Edit(0, "Hello");
+            Assert.Equal("Hello", ProjectManager.CurrentProject.newResourcesdictionary["Hello"].Value);
+
             Assert.Equal("False", Row(1)[1]);
             StringEntity emptied = ProjectManager.CurrentProject.newResourcesdictionary["Bye"];
             Assert.False(emptied.IsModified);
@@ -131,6 +135,11 @@ namespace Localizer.Tests
             Assert.Equal(new[] { "Bye", "False", "Goodbye", "Goodbye" }, Row(1));
             Assert.False(ProjectManager.CurrentProject.newResourcesdictionary["Bye"].IsModified);
             Assert.Equal(2, this.grid.Rows.Count);
+
+            // A later import that sets the value back to the original is kept in the entity too.
+            ProjectManager.Import(WriteResx("Strings.en.resx", "Hello", "Hello"));
+            Assert.Equal("Hello", Row(0)[3]);
+            Assert.Equal("Hello", ProjectManager.CurrentProject.newResourcesdictionary["Hello"].Value);
         }
 
         [Fact]
