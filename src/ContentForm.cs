@@ -38,11 +38,11 @@ namespace Localizer
 
         private void OnResView()
         {
-            DataGridViewTextBoxColumn name_01 = new DataGridViewTextBoxColumn();
+            DataGridViewTextBoxColumn name = new DataGridViewTextBoxColumn();
 
-            name_01.Width = 220;
-            name_01.HeaderText = "名称";
-            name_01.ReadOnly = true;
+            name.Width = 220;
+            name.HeaderText = "名称";
+            name.ReadOnly = true;
 
             DataGridViewTextBoxColumn ischanged = new DataGridViewTextBoxColumn();
 
@@ -50,18 +50,18 @@ namespace Localizer
             ischanged.HeaderText = "是否已修改";
             ischanged.ReadOnly = true;
 
-            DataGridViewTextBoxColumn value_01 = new DataGridViewTextBoxColumn();
+            DataGridViewTextBoxColumn value = new DataGridViewTextBoxColumn();
 
-            value_01.Width = 360;
-            value_01.HeaderText = "值";
-            value_01.ReadOnly = true;
+            value.Width = 360;
+            value.HeaderText = "值";
+            value.ReadOnly = true;
 
-            DataGridViewTextBoxColumn value_02 = new DataGridViewTextBoxColumn();
+            DataGridViewTextBoxColumn newValue = new DataGridViewTextBoxColumn();
 
-            value_02.Width = 360;
-            value_02.HeaderText = "可修改值";
+            newValue.Width = 360;
+            newValue.HeaderText = "可修改值";
 
-            this.dgrdResourceView.Columns.AddRange(new DataGridViewColumn[] { name_01, ischanged, value_01, value_02 });
+            this.dgrdResourceView.Columns.AddRange(new DataGridViewColumn[] { name, ischanged, value, newValue });
 
             Dictionary<string, StringEntity> resourcesdictionary = ProjectManager.CurrentProject.resourcesdictionary;
 
