@@ -28,7 +28,7 @@ namespace Localizer
             ProjectManager.OnViewed += new Action<object>(ProjectManager_OnViewed);
             ProjectManager.OnClearViewed += new Action<object>(ProjectManager_OnClearViewed);
 
-            ProjectManager.OnMatched += new Action<object, Dictionary<object, object>>(ProjectManger_OnMatched);
+            ProjectManager.OnMatched += new Action<object, Dictionary<object, object>>(ProjectManager_OnMatched);
         }
 
         private void ProjectManager_OnClearViewed(object projectfile)
@@ -114,7 +114,7 @@ namespace Localizer
             }
         }
 
-        private void ProjectManger_OnMatched(object projectfile, Dictionary<object, object> reader)
+        private void ProjectManager_OnMatched(object projectfile, Dictionary<object, object> reader)
         {
             foreach (var item in reader)
             {
