@@ -238,15 +238,15 @@ namespace Localizer
                         }
                         else
                         {
-                            int index2 = line.IndexOf(',', p);
-                            if (index2 == -1)
+                            int commaIndex = line.IndexOf(',', p);
+                            if (commaIndex == -1)
                             {
                                 // A line with fewer than six commas stops the whole read.
                                 throw new Exception("index == -1");
                             }
 
-                            s = line.Substring(p, index2 - p);
-                            p = index2 + 1;
+                            s = line.Substring(p, commaIndex - p);
+                            p = commaIndex + 1;
                         }
 
                         if (i == 0)
