@@ -148,11 +148,11 @@ namespace Localizer
                 {
                     // StringEntity is a struct, so this is a copy; it must be stored back into the
                     // dictionary below or the change is lost.
-                    entity = ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[0].Value.ToString()];
+                    entity = ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[keyIndex].Value.ToString()];
                     entity.IsModified = true;
                     entity.Value = datarow.Cells[newValueIndex].Value.ToString();
 
-                    ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[0].Value.ToString()] = entity;
+                    ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[keyIndex].Value.ToString()] = entity;
 
                     // With newValueIndex 3, this is column 1, the changed flag.
                     datarow.Cells[newValueIndex - 2].Style = style;
@@ -162,9 +162,9 @@ namespace Localizer
                 }
                 else
                 {
-                    entity = ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[0].Value.ToString()];
+                    entity = ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[keyIndex].Value.ToString()];
                     entity.Value = value;
-                    ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[0].Value.ToString()] = entity;
+                    ProjectManager.CurrentProject.newResourcesdictionary[datarow.Cells[keyIndex].Value.ToString()] = entity;
                 }
             }
         }
